@@ -353,6 +353,8 @@ namespace SpaceGame
                 }
             }
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.FrontToBack, SaveStateMode.SaveState);
+            console.Draw(spriteBatch);
+            light.Draw(spriteBatch);
             spriteBatch.End();
 
             base.Draw(gameTime);
