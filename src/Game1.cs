@@ -471,6 +471,7 @@ namespace SpaceGame
                         ship.position = new Vector3(0, 45, 0);
                         enemyShip.alive = false;
                         lives--;
+                        enemysurvivers++;
                     }
                 }
             }
