@@ -462,7 +462,7 @@ namespace SpaceGame
                 {
                     BoundingSphere enemyShipSphere = enemyShip.model.Meshes[0].BoundingSphere;
                     enemyShipSphere.Center = enemyShip.position;
-                    enemyShipSphere.Radius = enemyShipSphere.Radius * (ship.scale * 0.5f);
+                    enemyShipSphere.Radius = enemyShipSphere.Radius * (enemyShip.scale * 0.5f);
 
                     if (enemyShipSphere.Intersects(playerSphere))
                     {
