@@ -30,7 +30,7 @@ namespace SpaceGame
         Vector3 shipMinPosition = new Vector3(-250, -250, 45);
         Vector3 shipMaxPosition = new Vector3(250, 250, 45);
         /// <summary>
-        /// The win screen appears when enemyKills equals 5, so starting at -3 needs eight
+        /// The win screen appears once enemyKills reaches 5, so starting at -3 needs eight
         /// increments. curEnemyShips is how many leading enemyShips slots are updated; the rest are
         /// spare slots for splits.
         /// </summary>
@@ -172,7 +172,7 @@ namespace SpaceGame
             ship.position += modelVelocity;
             UpdateMissiles();
 
-            if (enemyKills == 5)
+            if (enemyKills >= 5)
             {
                 // After the first call Load returns the cached texture, so repeating this every
                 // frame does not reread the file.
