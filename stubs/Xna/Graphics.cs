@@ -12,14 +12,8 @@ namespace Microsoft.Xna.Framework.Graphics
     public enum SaveStateMode { SaveState }
     public enum SpriteEffects { None }
 
-    public struct Color
-    {
-        readonly uint packedValue;
-        Color(uint packedValue) { this.packedValue = packedValue; }
-
-        public static Color White => new Color(0xFFFFFFFF);
-        public static Color DarkRed => new Color(0xFF8B0000);
-    }
+    /// <summary>Only named: the screen stand-in prints no colours.</summary>
+    public enum Color { White, DarkRed }
 
     public struct Viewport
     {
