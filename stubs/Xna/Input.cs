@@ -34,8 +34,10 @@ namespace Microsoft.Xna.Framework.Input
         internal static bool ReadFrame()
         {
             string line = Console.In.ReadLine();
-            state = new GamePadState { IsConnected = line != null };
-            foreach (string word in (line ?? "").Split(' ', StringSplitOptions.RemoveEmptyEntries))
+            if (line == null)
+                return false;
+            state = new GamePadState { IsConnected = true };
+            foreach (string word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries))
             {
                 switch (word)
                 {
@@ -46,7 +48,7 @@ namespace Microsoft.Xna.Framework.Input
                     default: state.ThumbSticks.Left.X = float.Parse(word, CultureInfo.InvariantCulture); break;
                 }
             }
-            return line != null;
+            return true;
         }
     }
 }

@@ -84,7 +84,8 @@ public class GameTests
         Assert.Equal(-502, windmills[0][0]);
         Assert.Equal(-499, Numbers(Lines(frames[1], "Models/Windmill")[0])[0]);
         Assert.Equal("Models/HUD 0 0 source 0 0 800 600", first[^2]);
-        Assert.Equal(new[] { "0 0", "32 0", "0 32" }, frames.Select(f => f[^1].Replace("Models/Light 384 28 source ", "").Replace(" 32 32", "")));
+        Assert.Equal(new[] { "Models/Light 384 28 source 0 0 32 32", "Models/Light 384 28 source 32 0 32 32",
+            "Models/Light 384 28 source 0 32 32 32" }, frames.Select(f => f[^1]));
     }
 
     [Fact]
