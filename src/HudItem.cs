@@ -71,8 +71,8 @@ namespace SpaceGame
 
         public HudItem()
         {
-            // width and height are still 0 at this point, so Draw rebuilds the rectangle while
-            // county is 0.
+            // width and height are still 0 at this point, so the first Draw sets the full
+            // rectangle unless update has picked a cell before it.
             sourceRectangle= new Rectangle(0, 0, width, height);
         
         }
@@ -83,9 +83,8 @@ namespace SpaceGame
             screenpos= new Vector2(position.X, position.Y);
             // used to store the origin of your image
             Vector2 origin = Vector2.Zero;
-            // The full width × height is used only on frame 0; other frames keep the 32×32 cell
-            // chosen by update.
-            if (county == 0)
+            // The full width × height is used unless update has chosen a 32×32 cell.
+            if (sourceRectangle.Width == 0)
             {//size of image
                 sourceRectangle = new Rectangle(0, 0, width, height);
             }

@@ -73,7 +73,7 @@ public class GameTests
     [Fact]
     public void StartShowsTheFieldAndTheWindmillsMoveAcrossTheEdge()
     {
-        List<string[]> frames = Play((e, n) => { if (n == 0) { Park(e); e[0].position.X = 499; e[0].velocity.X = 3; } }, "", "", "");
+        List<string[]> frames = Play((e, n) => { if (n == 0) { Park(e); e[0].position.X = 499; e[0].velocity.X = 3; } }, "", "", "", "", "");
         string[] first = frames[0];
         Assert.StartsWith("Models/Terrain ", first[1]);
         Assert.Equal("Models/Ship 0 45 0 scale 0.5", first[2]);
@@ -85,7 +85,8 @@ public class GameTests
         Assert.Equal(-499, Numbers(Lines(frames[1], "Models/Windmill")[0])[0]);
         Assert.Equal("Models/HUD 0 0 source 0 0 800 600", first[^2]);
         Assert.Equal(new[] { "Models/Light 384 28 source 0 0 32 32", "Models/Light 384 28 source 32 0 32 32",
-            "Models/Light 384 28 source 0 32 32 32" }, frames.Select(f => f[^1]));
+            "Models/Light 384 28 source 0 32 32 32", "Models/Light 384 28 source 32 32 32 32", "Models/Light 384 28 source 0 0 32 32" },
+            frames.Select(f => f[^1]));
     }
 
     [Fact]
