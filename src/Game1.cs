@@ -178,7 +178,7 @@ namespace SpaceGame
                 // frame does not reread the file.
                 console.Texture = content.Load<Texture2D>(@"Models\\Win");
             }
-            if (enemysurvivers == 5)
+            if (enemysurvivers >= 5)
             {
                 console.Texture = content.Load<Texture2D>(@"Models\\Lose");
             }

@@ -63,6 +63,13 @@ public class GameTests
         }
     }
 
+    /// <summary>Moves the dead enemies far from the ship, so that none comes back on it.</summary>
+    static void Clear(GameObject[] enemies)
+    {
+        foreach (GameObject enemy in enemies.Where(x => !x.alive))
+            enemy.position = new Vector3(-300, 45, 0);
+    }
+
     static void Place(GameObject enemy, float x, float y, float z, float scale)
     {
         enemy.position = new Vector3(x, y, z);
@@ -138,10 +145,15 @@ public class GameTests
     [Fact]
     public void AShipThatMeetsAnEnemyIsPutBackAndTheEnemySplits()
     {
-        // B holds the ship at 0 0 0, below the enemies' height 45, so only an enemy placed beside it
-        // can meet it. Their spheres' radii add up to 2√3 × 20 / 2 + 2√3 × 0.5 / 2 ≈ 35.5.
-        List<string[]> frames = Play((e, n) => { if (n < 2) Place(e[0], 0, 0, 36 - 6 * n, 20); }, "B", "B", "B");
-        Assert.Equal(new float[] { 0, 0, 0 }, Ship(frames[0])[..3]);
+        // The ship thrusts along Z and the enemy is put beside it on X. Their spheres' radii add up
+        // to 2√3 × 20 / 2 + 2√3 × 0.5 / 2 ≈ 35.5.
+        List<string[]> frames = Play((e, n) =>
+        {
+            Park(e);
+            Clear(e);
+            if (n < 2) Place(e[0], 36 - 6 * n, 45, 0, 20);
+        }, "RightShoulder", "RightShoulder", "");
+        Assert.Equal(new float[] { 0, 45, 0.05f }, Ship(frames[0])[..3]);
         Assert.Equal(3, Lines(frames[0], "Models/Windmill").Length);
         Assert.Equal(new float[] { 0, 45, 0 }, Ship(frames[1])[..3]);
         Assert.Equal(2, Lines(frames[1], "Models/Windmill").Length);
@@ -177,11 +189,16 @@ public class GameTests
     }
 
     [Fact]
-    public void TheFifthCrashLosesTheGame()
+    public void TheFifthCrashLosesTheGameEvenWhenTwoComeTogether()
     {
-        // B holds the ship at 0 0 0, below the enemies' height 45; each frame one enemy is put on it.
-        List<string[]> frames = Play((e, n) => { if (n < 5) Place(e.First(x => x.alive), 0, 0, 0, 20); }, Enumerable.Repeat("B", 6).ToArray());
-        Assert.All(frames.Take(5), f => Assert.Equal(new float[] { 0, 45, 0 }, Ship(f)[..3]));
+        // One enemy is put on the resting ship in each of the first four frames, and two in the fifth.
+        List<string[]> frames = Play((e, n) =>
+        {
+            if (n == 0) Park(e);
+            Clear(e);
+            foreach (GameObject enemy in e.Where(x => x.alive).Take(n < 4 ? 1 : n == 4 ? 2 : 0).ToList())
+                Place(enemy, 0, 45, 0, 20);
+        }, Enumerable.Repeat("", 6).ToArray());
         Assert.StartsWith("Models/HUD ", frames[3][^2]);
         Assert.StartsWith("Models/Lose ", frames[4][^2]);
         Assert.StartsWith("Models/Lose ", frames[5][^2]);
