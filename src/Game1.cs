@@ -260,9 +260,11 @@ namespace SpaceGame
                 {
 
 
-                    // Enemies already below scale 5 stay dead. Each update that visits one adds
-                    // one to enemyKills.
-                    enemyKills++;
+                    // Enemies already below scale 5 stay dead. The first update that visits one
+                    // adds one to enemyKills and marks it dieing, so it is counted once.
+                    if (!ship.dieing)
+                        enemyKills++;
+                    ship.dieing = true;
 
 
                 }

@@ -169,22 +169,31 @@ public class GameTests
     }
 
     [Fact]
-    public void EightFramesAfterTheFirstSmallestEnemyIsShotTheGameIsWon()
+    public void AShotSmallestEnemyStaysDeadAndCountsAsOneKill()
     {
         string[] pad = new[] { "A" }.Concat(Enumerable.Repeat("", 12)).ToArray();
         List<string[]> frames = Play((e, n) => { if (n == 0) { Park(e); Place(e[0], 0, 45, 200, 2.5f); } }, pad);
         // The missile meets it at 0 47 200 in the fourth frame, and a killed 2.5 stays dead.
         Assert.Equal(3, Lines(frames[2], "Models/Windmill").Length);
         Assert.All(frames.Skip(3), f => Assert.Equal(2, Lines(f, "Models/Windmill").Length));
-        Assert.StartsWith("Models/HUD ", frames[10][^2]);
-        Assert.StartsWith("Models/Win ", frames[11][^2]);
+        Assert.All(frames, f => Assert.StartsWith("Models/HUD ", f[^2]));
     }
 
     [Fact]
-    public void TheGameIsWonWhenTheKillCountStepsOverFive()
+    public void ShootingAllTwentyFourSmallestEnemiesAtOnceWinsTheGame()
     {
-        // Two smallest enemies crash a frame apart, so the count goes -2, 0, 2, 4, 6.
-        List<string[]> frames = Play((e, n) => { if (n < 2) Place(e[n], 0, 0, 0, 2.5f); }, Enumerable.Repeat("B", 9).ToArray());
+        // Every fourth frame all living enemies are gathered at 0 45 150 and one missile kills them
+        // together: 3 at scale 20, 6 at 10, 12 at 5 and then 24 at 2.5, so the count steps from -3 to 21.
+        string[] pad = Enumerable.Repeat(new[] { "A", "", "", "" }, 4).SelectMany(p => p).Append("").ToArray();
+        List<string[]> frames = Play((e, n) =>
+        {
+            if (n % 4 == 0)
+                foreach (GameObject enemy in e.Where(x => x.alive))
+                    Place(enemy, 0, 45, 150, enemy.scale);
+        }, pad);
+        Assert.Equal(24, Lines(frames[13], "Models/Windmill").Count(line => line.EndsWith(" scale 2.5")));
+        Assert.StartsWith("Models/HUD ", frames[13][^2]);
+        Assert.Empty(Lines(frames[^1], "Models/Windmill"));
         Assert.StartsWith("Models/Win ", frames[^1][^2]);
     }
 
