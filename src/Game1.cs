@@ -222,9 +222,9 @@ namespace SpaceGame
                 if (currentState.Buttons.B == ButtonState.Pressed)
                 {
                     // B moves and re-orients the ship but keeps the accumulated thrust.
-                    ship.position = Vector3.Zero;
+                    ship.position = new Vector3(0, 45, 0);
                     ship.rotation = Vector3.Zero;
-                    ship.rotation.Y = 180;
+                    ship.rotation.Y = MathHelper.ToRadians(180);
                 }
             }
         }

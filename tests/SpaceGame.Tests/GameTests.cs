@@ -165,7 +165,7 @@ public class GameTests
     {
         List<float[]> ships = Play((e, n) => { if (n == 0) Park(e); }, "RightShoulder", "RightShoulder", "B").Select(Ship).ToList();
         Assert.NotEqual(0, ships[1][2]);
-        Assert.Equal(new float[] { 0, 0, 0 }, ships[2][..3]);
+        Assert.Equal(new float[] { 0, 45, 0 }, ships[2][..3]);
     }
 
     [Fact]
