@@ -335,9 +335,8 @@ namespace SpaceGame
 
                 if (missle.alive)
                 {
-                    // Missiles are drawn with the ship's scale and current yaw, not with their own
-                    // stored values.
-                    Matrix missleTransform = Matrix.CreateScale(ship.scale) * Matrix.CreateRotationY(ship.rotation.Y) * Matrix.CreateTranslation(missle.position);
+                    // Missiles are drawn with the ship's scale and the yaw they were fired with.
+                    Matrix missleTransform = Matrix.CreateScale(ship.scale) * Matrix.CreateRotationY(missle.rotation.Y) * Matrix.CreateTranslation(missle.position);
 
                     DrawModel(missle.model, missleTransform);
                 }
