@@ -99,7 +99,7 @@ namespace SpaceGame
             }
             else
             {
-                 lookAtOffset = (new Vector3(0.0f, 0.0f, -0.01f) * -1);
+                 lookAtOffset = (new Vector3(0.0f, 0.01f, -0.01f) * -1);
             }
                 
             // Create a matrix that will rotate our positions
