@@ -203,22 +203,18 @@ namespace SpaceGame
                 // previousState is kept only while the pad is connected.
                 previousState = currentState;
 
-                Vector3 rotationAmount = Vector3.Zero;
-
 
                 if (currentState.Buttons.RightShoulder == ButtonState.Pressed)
                 {
                     // Thrust adds 0.05 per frame along the heading (sin, cos of yaw). Nothing
                     // reduces it, so the ship keeps drifting after the button is released.
-                    modelvelocityold.X +=  (float)Math.Sin((double)ship.rotation.Y) * 0.05f;
-                    modelvelocityold.Z += (float)Math.Cos((double)ship.rotation.Y) * 0.05f;
+                    modelvelocityold.X +=  (float)Math.Sin(ship.rotation.Y) * 0.05f;
+                    modelvelocityold.Z += (float)Math.Cos(ship.rotation.Y) * 0.05f;
 
                 }
-                rotationAmount.X = modelvelocityold.X;
-                rotationAmount.Z = modelvelocityold.Z;
                 // Full stick deflection turns the ship 0.1 rad per frame.
                 ship.rotation.Y -= currentState.ThumbSticks.Left.X * 0.1f;
-                ship.position += rotationAmount;
+                ship.position += modelvelocityold;
                 if (currentState.Buttons.B == ButtonState.Pressed)
                 {
                     // B moves and re-orients the ship but keeps the accumulated thrust.
@@ -378,13 +374,12 @@ namespace SpaceGame
                 foreach (BasicEffect effect in mesh.Effects)
                 {
                     // Apply some matrix to this shape here
-                    BasicEffect basicEffect = (BasicEffect)effect;
-                    basicEffect.World = world;
+                    effect.World = world;
 
-                    basicEffect.EnableDefaultLighting();
-                    basicEffect.TextureEnabled = true;
-                    basicEffect.Projection = camera.CameraProj();
-                    basicEffect.View = camera.TransformedView(camera.CameraType);
+                    effect.EnableDefaultLighting();
+                    effect.TextureEnabled = true;
+                    effect.Projection = camera.CameraProj();
+                    effect.View = camera.TransformedView(camera.CameraType);
                 }
 
                 // Draw the triangles forming the shape

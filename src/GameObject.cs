@@ -76,8 +76,7 @@ namespace SpaceGame
         public Matrix CameraProj()
         {
             // gets projection matrix. 
-            Matrix proj = Matrix.CreatePerspectiveFieldOfView(viewAngle, aspectRatio, nearClip, farClip);
-            return proj;
+            return Matrix.CreatePerspectiveFieldOfView(viewAngle, aspectRatio, nearClip, farClip);
         }
     
 
@@ -115,9 +114,7 @@ namespace SpaceGame
             Vector3 cameraLookAtVector = modelReference.position + transformedReference;
 
             //Build our ability to view through matrix
-            Matrix UpdateView = Matrix.CreateLookAt(cameraPosition, cameraLookAtVector, new Vector3(0,1,0));
-
-            return UpdateView;
+            return Matrix.CreateLookAt(cameraPosition, cameraLookAtVector, new Vector3(0,1,0));
         }
 
 

@@ -95,8 +95,6 @@ namespace SpaceGame
             // Used to store position of a picturebox
             Vector2 screenpos;
             screenpos = new Vector2(position.X, position.Y);
-            // used to store the origin of your image
-            Vector2 origin = Vector2.Zero;
             //size of image
             String thins = num.ToString();
            
