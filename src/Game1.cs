@@ -43,9 +43,9 @@ namespace SpaceGame
         Vector3 modelvelocityold;
         HudItem console; HudItem light;
         /// <summary>
-        /// Also used as the starting enemy scale, which halves across splits: 20 → 10 → 5 → 2.5.
+        /// The starting enemy scale, which halves across splits: 20 → 10 → 5 → 2.5.
         /// </summary>
-        const float launcherHeadMuzzleOffset = 20;
+        const float enemyShipStartScale = 20;
         const float missilePower = 50f;
         const int numMissles = 20;
         const int NUMENEMYSHIPS = 30;
@@ -78,7 +78,7 @@ namespace SpaceGame
                 enemyShips[i].alive = false;
                 // Every slot gets an object and a starting scale up front, so a later split can
                 // activate a slot without allocating.
-                enemyShips[i].scale = launcherHeadMuzzleOffset;
+                enemyShips[i].scale = enemyShipStartScale;
             }
             for (int i = 0; i < curEnemyShips; i++)
             {
@@ -234,33 +234,32 @@ namespace SpaceGame
             // The random ship moves around
             for (int i = 0; i < curEnemyShips; i++)
             {
-                // This local ship is the enemy and hides the player field.
-                GameObject ship = enemyShips[i];
+                GameObject enemyShip = enemyShips[i];
 
-                if (ship.alive)
+                if (enemyShip.alive)
                 {
-                    ship.position.Z += ship.velocity.Z;
-                    ship.position.X += ship.velocity.X;
-                    if (ship.position.X > 500f || ship.position.X < -500f)
+                    enemyShip.position.Z += enemyShip.velocity.Z;
+                    enemyShip.position.X += enemyShip.velocity.X;
+                    if (enemyShip.position.X > 500f || enemyShip.position.X < -500f)
                     {
-                        ship.position.X = ship.position.X * -1f;
+                        enemyShip.position.X = enemyShip.position.X * -1f;
                     }
-                    if (ship.position.Z > 500f || ship.position.Z < -500f)
+                    if (enemyShip.position.Z > 500f || enemyShip.position.Z < -500f)
                     {
-                        ship.position.Z = ship.position.Z * -1f;
+                        enemyShip.position.Z = enemyShip.position.Z * -1f;
                     }
                 }
                 // if the enemy ship is dead, then respawn it and split it in two.
 
-                else if (ship.scale < 5)
+                else if (enemyShip.scale < 5)
                 {
 
 
                     // Enemies already below scale 5 stay dead. The first update that visits one
                     // adds one to enemyKills and marks it dieing, so it is counted once.
-                    if (!ship.dieing)
+                    if (!enemyShip.dieing)
                         enemyKills++;
-                    ship.dieing = true;
+                    enemyShip.dieing = true;
 
 
                 }
@@ -268,17 +267,17 @@ namespace SpaceGame
                 {
                     // The respawn point is jittered within ±scale using the scale before halving.
                     // For example, scale 20 gives ±20, then the scale becomes 10.
-                    ship.alive = true;
-                    ship.rotation.X = 0;
-                    ship.position.X = MathHelper.Lerp(ship.position.X - ship.scale, ship.position.X + ship.scale, (float)randnum.NextDouble());
-                    ship.position.Y = 45;
-                    ship.position.Z = MathHelper.Lerp(ship.position.Z - ship.scale, ship.position.Z + ship.scale, (float)randnum.NextDouble());
+                    enemyShip.alive = true;
+                    enemyShip.rotation.X = 0;
+                    enemyShip.position.X = MathHelper.Lerp(enemyShip.position.X - enemyShip.scale, enemyShip.position.X + enemyShip.scale, (float)randnum.NextDouble());
+                    enemyShip.position.Y = 45;
+                    enemyShip.position.Z = MathHelper.Lerp(enemyShip.position.Z - enemyShip.scale, enemyShip.position.Z + enemyShip.scale, (float)randnum.NextDouble());
                     MathHelper.Lerp(enemyShipMinVelocity, enemyShipMaxVelocity, (float)randnum.NextDouble());
 
-                    ship.velocity.X = MathHelper.Lerp(-3, 3, (float)randnum.NextDouble());
-                    ship.velocity.Y = 0;
-                    ship.velocity.Z = MathHelper.Lerp(-3, 3, (float)randnum.NextDouble());
-                    ship.scale = ship.scale * .5f;
+                    enemyShip.velocity.X = MathHelper.Lerp(-3, 3, (float)randnum.NextDouble());
+                    enemyShip.velocity.Y = 0;
+                    enemyShip.velocity.Z = MathHelper.Lerp(-3, 3, (float)randnum.NextDouble());
+                    enemyShip.scale = enemyShip.scale * .5f;
 
                     //splits
 
@@ -288,15 +287,15 @@ namespace SpaceGame
                     // first half's new scale, and takes the same scale. For example, scale 10
                     // gives ±100.
                     enemyShips[curEnemyShips].rotation.X = 0;
-                    enemyShips[curEnemyShips].position.X = MathHelper.Lerp((ship.position.X - (ship.scale * 10)), ship.position.X + (ship.scale * 10), (float)randnum.NextDouble());
+                    enemyShips[curEnemyShips].position.X = MathHelper.Lerp((enemyShip.position.X - (enemyShip.scale * 10)), enemyShip.position.X + (enemyShip.scale * 10), (float)randnum.NextDouble());
                     enemyShips[curEnemyShips].position.Y = 45;
-                    enemyShips[curEnemyShips].position.Z = MathHelper.Lerp((ship.position.Z - (ship.scale * 10)), ship.position.Z + (ship.scale * 10), (float)randnum.NextDouble());
+                    enemyShips[curEnemyShips].position.Z = MathHelper.Lerp((enemyShip.position.Z - (enemyShip.scale * 10)), enemyShip.position.Z + (enemyShip.scale * 10), (float)randnum.NextDouble());
 
 
                     enemyShips[curEnemyShips].velocity.X = MathHelper.Lerp(-3, 3, (float)randnum.NextDouble());
                     enemyShips[curEnemyShips].velocity.Y = 0;
                     enemyShips[curEnemyShips].velocity.Z = MathHelper.Lerp(-3, 3, (float)randnum.NextDouble());
-                    enemyShips[curEnemyShips].scale = ship.scale;
+                    enemyShips[curEnemyShips].scale = enemyShip.scale;
 
                     if (curEnemyShips < NUMENEMYSHIPS)
                     {
@@ -476,10 +475,10 @@ namespace SpaceGame
 
         private void TestCollision(GameObject missle)
         {
-            BoundingSphere playerSphere = missle.model.Meshes[0].BoundingSphere;
-            playerSphere.Center = missle.position;
+            BoundingSphere missleSphere = missle.model.Meshes[0].BoundingSphere;
+            missleSphere.Center = missle.position;
             // Scale 10 × 0.1 leaves the missile sphere at the mesh's own radius.
-            playerSphere.Radius = playerSphere.Radius * (missle.scale * 0.1f);
+            missleSphere.Radius = missleSphere.Radius * (missle.scale * 0.1f);
 
             foreach (GameObject enemyShip in enemyShips)
             {
@@ -491,7 +490,7 @@ namespace SpaceGame
                     // Enemy spheres grow with scale: scale 20 gives ten times the mesh radius.
                     enemyShipSphere.Radius = enemyShipSphere.Radius * (enemyShip.scale * 0.5f);
 
-                    if (enemyShipSphere.Intersects(playerSphere) && enemyShip.alive)
+                    if (enemyShipSphere.Intersects(missleSphere) && enemyShip.alive)
                     {
                         // The loop goes on after a hit, so one missile can kill several
                         // overlapping enemies in the same call.

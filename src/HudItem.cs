@@ -96,13 +96,13 @@ namespace SpaceGame
             Vector2 screenpos;
             screenpos = new Vector2(position.X, position.Y);
             //size of image
-            String thins = num.ToString();
+            String digits = num.ToString();
            
-            for (int i=0; i < thins.Length; i++)
+            for (int i=0; i < digits.Length; i++)
             {
                 // Subtracting 48, the code of '0', gives the digit 0–9, so num must not be
                 // negative. For example, '7' selects x 224.
-                int dig = thins[i]-48;
+                int dig = digits[i]-48;
                 Rectangle digitRectangle = new Rectangle(dig*32,0,28,32);
                 // The position advances before drawing, so the first digit sits 24 right of
                 // Position and the 28-wide digits overlap by 4.
