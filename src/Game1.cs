@@ -111,10 +111,10 @@ namespace SpaceGame
 
                 terrain.scale = 0.00001f; missiles = new GameObject[numMissles];
 
-                console.Texture = content.Load<Texture2D>(@"Models\\HUD");
+                console.Texture = content.Load<Texture2D>(@"Models\HUD");
                 console.Height = 600;
                 console.Width = 800;
-                light.Texture = content.Load<Texture2D>(@"Models\\Light");
+                light.Texture = content.Load<Texture2D>(@"Models\Light");
                 light.Height = 32;
                 light.Width = 32;
                 // Centres the 32-pixel light on the 800-pixel HUD: 400 - 16 = 384.
@@ -176,11 +176,11 @@ namespace SpaceGame
             {
                 // After the first call Load returns the cached texture, so repeating this every
                 // frame does not reread the file.
-                console.Texture = content.Load<Texture2D>(@"Models\\Win");
+                console.Texture = content.Load<Texture2D>(@"Models\Win");
             }
             if (enemysurvivers >= 5)
             {
-                console.Texture = content.Load<Texture2D>(@"Models\\Lose");
+                console.Texture = content.Load<Texture2D>(@"Models\Lose");
             }
 
 

@@ -15,7 +15,7 @@ namespace Microsoft.Xna.Framework.Content
 
         public T Load<T>(string assetName)
         {
-            string name = string.Join("/", assetName.Split('\\', StringSplitOptions.RemoveEmptyEntries));
+            string name = assetName.Replace('\\', '/');
             if (!loaded.TryGetValue(name, out object asset))
             {
                 string path = Path.Combine(AppContext.BaseDirectory, name);
