@@ -118,7 +118,7 @@ namespace SpaceGame
                 light.Height = 32;
                 light.Width = 32;
                 // Centres the 32-pixel light on the 800-pixel HUD: 400 - 16 = 384.
-                light.Position = new Point(800 / 2 - 32 / 2, 28);
+                light.Position = new Point(console.Width / 2 - light.Width / 2, 28);
                 for (int i = 0; i < numMissles; i++)
                 {
                     missiles[i] = new GameObject();
